@@ -2,6 +2,10 @@ using UnityEngine;
 
 namespace GlobalInfo
 {
+	public enum GameLevel{
+		FirstStage, SecondStage, ThirdStage, ForthStage, FifthStage, SixthStage
+	}
+
 	public static class MainGameInfo{
 		public static float axisValue = 0f;
 		public static float vaxisValue = 0f;
