@@ -46,14 +46,16 @@ public static class Program {
 			((GameObject)UnityEngine.Object.Instantiate(prefab, prefab.transform.position, prefab.transform.rotation)).SetActive(true);
 			break;
 		default:
-			// The way NGUI delivers a click, a press (true/false) or a drag (two numbers).
+			// Within a frame, the way NGUI delivers a click, a press (true/false) or a drag (two numbers).
 			object[] args = new object[0];
 			if (words.Length == 2) {
 				args = new object[] { bool.Parse(words[1]) };
 			} else if (words.Length == 3) {
 				args = new object[] { new Vector2(float.Parse(words[1]), float.Parse(words[2])) };
 			}
-			if (Engine.Send(words[0], args) == 0) {
+			int takers = 0;
+			Engine.Step(1f / 60f, () => takers = Engine.Send(words[0], args));
+			if (takers == 0) {
 				Console.WriteLine("nothing in the scene takes " + words[0]);
 			}
 			break;
@@ -76,8 +78,9 @@ public static class Program {
 		if (g.transform.localPosition.magnitude > 0f) {
 			line += " pos " + g.transform.localPosition;
 		}
-		if (g.transform.localRotation.w != 1f) {
-			line += " rot " + g.transform.localRotation;
+		Quaternion rotation = g.transform.localRotation;
+		if (rotation.x != 0f || rotation.y != 0f || rotation.z != 0f) {
+			line += " rot " + rotation;
 		}
 		foreach (Component c in g.GetComponents<Component>()) {
 			line += State(c);

@@ -27,8 +27,9 @@ namespace UnityEngine
 			scenes(level);
 		}
 
-		// One frame, in Unity's order: Start, Update, coroutines, destruction, end of frame, level load.
-		public static void Step (float seconds) {
+		// One frame, in Unity's order: Start, Update, the player's input (as NGUI delivers it from its own Update),
+		// coroutines, destruction, end of frame, level load.
+		public static void Step (float seconds, System.Action input = null) {
 			frame++;
 			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
@@ -41,6 +42,7 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour b in Behaviours())
 				if (b.started && b) Call(b, "Update");
+			if (input != null) input();
 			foreach (Coroutine c in coroutines.ToArray())
 				if (!(c.wait is WaitForEndOfFrame) && c.frame < frame && (!(c.wait is WaitForSeconds) || Time.time >= c.due)) c.Resume();
 			foreach (KeyValuePair<Object, float> d in destroys.ToArray()) {

@@ -89,7 +89,7 @@ namespace UnityEngine
 		}
 
 		public override string ToString () {
-			return string.Format("({0:0.####}, {1:0.####}, {2:0.####}, {3:0.####})", x, y, z, w);
+			return string.Format("({0:0.#####}, {1:0.#####}, {2:0.#####}, {3:0.#####})", x, y, z, w);
 		}
 	}
 
