@@ -40,7 +40,7 @@ public static class Scenes {
 		GameObject briefPanel = Make("brief_panel", root, false);
 		menu.mission_brief = new GameObject[5];
 		for (int i = 0; i < 5; i++) {
-			menu.mission_brief[i] = Make("brief_" + (i + 1), briefPanel, true);
+			menu.mission_brief[i] = Make("brief_" + (i + 1), briefPanel, false);
 		}
 		Make("brief_back", briefPanel, true);
 		Make("brief_begin", briefPanel, true);
