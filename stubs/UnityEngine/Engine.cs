@@ -82,7 +82,7 @@ namespace UnityEngine
 			return m;
 		}
 
-		public static List<MonoBehaviour> Behaviours () {
+		static List<MonoBehaviour> Behaviours () {
 			List<MonoBehaviour> found = new List<MonoBehaviour>();
 			foreach (GameObject root in roots.ToArray())
 				foreach (MonoBehaviour b in root.GetComponentsInChildren<MonoBehaviour>())
