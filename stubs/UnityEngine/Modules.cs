@@ -23,16 +23,34 @@ namespace UnityEngine
 		}
 	}
 
+	// Kept, as Unity keeps them, from one run to the next: one "key=value" line each in a file beside the program.
 	public static class PlayerPrefs {
-		static Dictionary<string, int> ints = new Dictionary<string, int>();
+		static string path = System.IO.Path.Combine(System.AppContext.BaseDirectory, "PlayerPrefs.txt");
+		static Dictionary<string, int> ints;
+
+		static Dictionary<string, int> Ints () {
+			if (ints == null) {
+				ints = new Dictionary<string, int>();
+				if (System.IO.File.Exists(path))
+					foreach (string line in System.IO.File.ReadAllLines(path)) {
+						string[] pair = line.Split('=');
+						ints[pair[0]] = int.Parse(pair[1]);
+					}
+			}
+			return ints;
+		}
 
 		public static int GetInt (string key) {
 			int value;
-			return ints.TryGetValue(key, out value) ? value : 0;
+			return Ints().TryGetValue(key, out value) ? value : 0;
 		}
 
 		public static void SetInt (string key, int value) {
-			ints[key] = value;
+			Ints()[key] = value;
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, int> pair in ints)
+				lines.Add(pair.Key + "=" + pair.Value);
+			System.IO.File.WriteAllLines(path, lines);
 		}
 	}
 
