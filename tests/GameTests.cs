@@ -137,6 +137,13 @@ public class GameTests : Play {
 	}
 
 	[Fact]
+	public void GameOverStartsOnceThoughBothCausesHoldForManyFrames () {
+		Open(2);
+		Run("set health -1", "set maxGTAAmmo -1", "set maxGTGAmmo -1", "wait 5.1");
+		Assert.Single(Find("levelFail").GetComponents<TweenAlpha>());
+	}
+
+	[Fact]
 	public void PauseStopsTimeAndControlsAndResumeBringsThemBack () {
 		Open(2);
 		Run("OnEscapeState", "wait 0.4");

@@ -298,14 +298,16 @@ public class EventHandler : MonoBehaviour
 
     void Update()
     {
-        if (GlobalInfo.MainGameInfo.health < 0)
+        if (GlobalInfo.MainGameInfo.health < 0 && !gameOverFlag)
         {
+            gameOverFlag = true;
             gameOverLabel.SetActive(true);
             StartCoroutine(LoadScoreScene());
         }
 
-        if (GlobalInfo.MainGameInfo.maxGTAAmmo < 0 && GlobalInfo.MainGameInfo.maxGTGAmmo < 0)
+        if (GlobalInfo.MainGameInfo.maxGTAAmmo < 0 && GlobalInfo.MainGameInfo.maxGTGAmmo < 0 && !gameOverFlag)
         {
+            gameOverFlag = true;
             gameOverLabel.SetActive(true);
             StartCoroutine(LoadScoreScene());
         }
