@@ -151,7 +151,7 @@ public class EventHandler : MonoBehaviour
 
         exitSelectMenu.AddComponent<TweenAlpha>();
 
-        exitSelectMenu.GetComponent<TweenAlpha>().@from = 1.0f;
+        exitSelectMenu.GetComponent<TweenAlpha>().from = 1.0f;
         exitSelectMenu.GetComponent<TweenAlpha>().to = 0.0f;
         exitSelectMenu.GetComponent<TweenAlpha>().duration = 0.3f;
 
@@ -166,8 +166,7 @@ public class EventHandler : MonoBehaviour
 
     public void OnYesExitLevel()
     {
-        int tempIndex = 0;
-        tempIndex = PlayerPrefs.GetInt("MaxLevel");
+        int tempIndex = PlayerPrefs.GetInt("MaxLevel");
 
         if (tempIndex < (int)GlobalInfo.MainGameInfo.currentLevel)
         {
@@ -211,7 +210,7 @@ public class EventHandler : MonoBehaviour
 
         pauseMenu.AddComponent<TweenAlpha>();
 
-        pauseMenu.GetComponent<TweenAlpha>().@from = 0.0f;
+        pauseMenu.GetComponent<TweenAlpha>().from = 0.0f;
         pauseMenu.GetComponent<TweenAlpha>().to = 1.0f;
         pauseMenu.GetComponent<TweenAlpha>().duration = 0.3f;
     }
@@ -245,7 +244,7 @@ public class EventHandler : MonoBehaviour
 
         exitSelectMenu.AddComponent<TweenAlpha>();
 
-        exitSelectMenu.GetComponent<TweenAlpha>().@from = 0.0f;
+        exitSelectMenu.GetComponent<TweenAlpha>().from = 0.0f;
         exitSelectMenu.GetComponent<TweenAlpha>().to = 1.0f;
         exitSelectMenu.GetComponent<TweenAlpha>().duration = 0.3f;
 
@@ -254,8 +253,7 @@ public class EventHandler : MonoBehaviour
 
     IEnumerator LevelClear()
     {
-        int tempIndex = 0;
-        tempIndex = PlayerPrefs.GetInt("MaxLevel");
+        int tempIndex = PlayerPrefs.GetInt("MaxLevel");
 
         if (tempIndex < (int)GlobalInfo.MainGameInfo.currentLevel)
         {
@@ -288,7 +286,7 @@ public class EventHandler : MonoBehaviour
 
         levelClear.AddComponent<TweenAlpha>();
 
-        levelClear.GetComponent<TweenAlpha>().@from = 0.0f;
+        levelClear.GetComponent<TweenAlpha>().from = 0.0f;
         levelClear.GetComponent<TweenAlpha>().to = 1.0f;
         levelClear.GetComponent<TweenAlpha>().duration = 0.3f;
 
@@ -312,29 +310,29 @@ public class EventHandler : MonoBehaviour
             StartCoroutine(LoadScoreScene());
         }
 
-        if ((int)GlobalInfo.MainGameInfo.currentLevel == 0)
+        if (GlobalInfo.MainGameInfo.currentLevel == GlobalInfo.GameLevel.FirstStage)
 		{
-			enemyProgressBar.GetComponent<UISlider>().value = (float)firstStage_Origin.transform.childCount/5.0f;
+			enemyProgressBar.GetComponent<UISlider>().value = firstStage_Origin.transform.childCount/5.0f;
 		}
         
         if (GlobalInfo.MainGameInfo.currentLevel == GlobalInfo.GameLevel.SecondStage)
         {
-			enemyProgressBar.GetComponent<UISlider>().value = (float)secondStage_Origin.transform.childCount / 12.0f;
+			enemyProgressBar.GetComponent<UISlider>().value = secondStage_Origin.transform.childCount / 12.0f;
         }
 
         if (GlobalInfo.MainGameInfo.currentLevel == GlobalInfo.GameLevel.ThirdStage)
         {
-			enemyProgressBar.GetComponent<UISlider>().value = (float)thirdStage_Origin.transform.childCount / 14.0f;
+			enemyProgressBar.GetComponent<UISlider>().value = thirdStage_Origin.transform.childCount / 14.0f;
         }
 
         if (GlobalInfo.MainGameInfo.currentLevel == GlobalInfo.GameLevel.ForthStage)
         {
-			enemyProgressBar.GetComponent<UISlider>().value = (float)forthStage_Origin.transform.childCount / 21.0f;
+			enemyProgressBar.GetComponent<UISlider>().value = forthStage_Origin.transform.childCount / 21.0f;
         }
 
         if (GlobalInfo.MainGameInfo.currentLevel == GlobalInfo.GameLevel.FifthStage)
         {
-			enemyProgressBar.GetComponent<UISlider>().value = (float)fifthStage_Origin.transform.childCount / 19.0f;
+			enemyProgressBar.GetComponent<UISlider>().value = fifthStage_Origin.transform.childCount / 19.0f;
         }
 
 
@@ -353,7 +351,7 @@ public class EventHandler : MonoBehaviour
 
 
         // Stage clear logic.
-        if ((int)GlobalInfo.MainGameInfo.currentLevel == 0 && firstStage_Origin.transform.childCount == 0)
+        if (GlobalInfo.MainGameInfo.currentLevel == GlobalInfo.GameLevel.FirstStage && firstStage_Origin.transform.childCount == 0)
         {
             GlobalInfo.MainGameInfo.currentLevel = GlobalInfo.GameLevel.SecondStage;
             GlobalInfo.MainGameInfo.score = 0;
@@ -421,7 +419,7 @@ public class EventHandler : MonoBehaviour
 
 	public void OnRightJoystickPressed()
 	{
-        GlobalInfo.MainGameInfo.axisValue =+1.0f;
+        GlobalInfo.MainGameInfo.axisValue = 1.0f;
 	}
 
 	public void OnRightJoystickReleasd()
@@ -494,7 +492,7 @@ public class EventHandler : MonoBehaviour
 
         levelFail.AddComponent<TweenAlpha>();
 
-        levelFail.GetComponent<TweenAlpha>().@from = 0.0f;
+        levelFail.GetComponent<TweenAlpha>().from = 0.0f;
         levelFail.GetComponent<TweenAlpha>().to = 1.0f;
         levelFail.GetComponent<TweenAlpha>().duration = 0.3f;
 
@@ -525,7 +523,7 @@ public class EventHandler : MonoBehaviour
         yield return new WaitForEndOfFrame();
         pauseMenu.AddComponent<TweenAlpha>();
 
-        pauseMenu.GetComponent<TweenAlpha>().@from = 1.0f;
+        pauseMenu.GetComponent<TweenAlpha>().from = 1.0f;
         pauseMenu.GetComponent<TweenAlpha>().to = 0.0f;
         pauseMenu.GetComponent<TweenAlpha>().duration = 0.3f;
 
@@ -595,9 +593,7 @@ public class EventHandler : MonoBehaviour
 
     public void OnMenuButtonPressed()
     {
-        int tempIndex = 0;
-
-        tempIndex = PlayerPrefs.GetInt("MaxLevel");
+        int tempIndex = PlayerPrefs.GetInt("MaxLevel");
 
         if (tempIndex < (int)GlobalInfo.MainGameInfo.currentLevel)
         {
@@ -678,14 +674,14 @@ public class EventHandler : MonoBehaviour
 
             levelClear.AddComponent<TweenAlpha>();
 
-            levelClear.GetComponent<TweenAlpha>().@from = 1.0f;
+            levelClear.GetComponent<TweenAlpha>().from = 1.0f;
             levelClear.GetComponent<TweenAlpha>().to = 0.0f;
             levelClear.GetComponent<TweenAlpha>().duration = 0.3f;
 
 
             mission_brief.AddComponent<TweenAlpha>();
 
-            mission_brief.GetComponent<TweenAlpha>().@from = 0.0f;
+            mission_brief.GetComponent<TweenAlpha>().from = 0.0f;
             mission_brief.GetComponent<TweenAlpha>().to = 1.0f;
             mission_brief.GetComponent<TweenAlpha>().duration = 0.3f;
         }
@@ -705,9 +701,7 @@ public class EventHandler : MonoBehaviour
             AudioListener.volume = 0.0f;
         }
 
-        int tempIndex = 0;
-
-        tempIndex = PlayerPrefs.GetInt("MaxLevel");
+        int tempIndex = PlayerPrefs.GetInt("MaxLevel");
 
         if (tempIndex < (int)GlobalInfo.MainGameInfo.currentLevel)
         {
@@ -727,7 +721,7 @@ public class EventHandler : MonoBehaviour
         yield return new WaitForEndOfFrame();
         mission_brief.AddComponent<TweenAlpha>();
 
-        mission_brief.GetComponent<TweenAlpha>().@from = 1.0f;
+        mission_brief.GetComponent<TweenAlpha>().from = 1.0f;
         mission_brief.GetComponent<TweenAlpha>().to = 0.0f;
 
         touchController.SetActive(true);
@@ -770,14 +764,14 @@ public class EventHandler : MonoBehaviour
 
         comingSoon.AddComponent<TweenAlpha>();
 
-        comingSoon.GetComponent<TweenAlpha>().@from = 0.0f;
+        comingSoon.GetComponent<TweenAlpha>().from = 0.0f;
         comingSoon.GetComponent<TweenAlpha>().to = 1.0f;
         comingSoon.GetComponent<TweenAlpha>().duration = 0.3f;
 
 
         levelClear.AddComponent<TweenAlpha>();
 
-        levelClear.GetComponent<TweenAlpha>().@from = 1.0f;
+        levelClear.GetComponent<TweenAlpha>().from = 1.0f;
         levelClear.GetComponent<TweenAlpha>().to = 0.0f;
         levelClear.GetComponent<TweenAlpha>().duration = 0.3f;
 
@@ -805,13 +799,13 @@ public class EventHandler : MonoBehaviour
 
         comingSoon.AddComponent<TweenAlpha>();
 
-        comingSoon.GetComponent<TweenAlpha>().@from = 1.0f;
+        comingSoon.GetComponent<TweenAlpha>().from = 1.0f;
         comingSoon.GetComponent<TweenAlpha>().to = 0.0f;
         comingSoon.GetComponent<TweenAlpha>().duration = 0.3f;
 
         levelClear.AddComponent<TweenAlpha>();
 
-        levelClear.GetComponent<TweenAlpha>().@from = 0.0f;
+        levelClear.GetComponent<TweenAlpha>().from = 0.0f;
         levelClear.GetComponent<TweenAlpha>().to = 1.0f;
         levelClear.GetComponent<TweenAlpha>().duration = 0.3f;
 
@@ -935,18 +929,18 @@ public class EventHandler : MonoBehaviour
 
         levelClear.AddComponent<TweenAlpha>();
 
-        levelClear.GetComponent<TweenAlpha>().@from = 0.0f;
+        levelClear.GetComponent<TweenAlpha>().from = 0.0f;
         levelClear.GetComponent<TweenAlpha>().to = 1.0f;
         levelClear.GetComponent<TweenAlpha>().duration = 0.3f;
 
 
         mission_brief.AddComponent<TweenAlpha>();
 
-        mission_brief.GetComponent<TweenAlpha>().@from = 1.0f;
+        mission_brief.GetComponent<TweenAlpha>().from = 1.0f;
         mission_brief.GetComponent<TweenAlpha>().to = 0.0f;
         mission_brief.GetComponent<TweenAlpha>().duration = 0.3f;
 
-        yield return new WaitForSeconds(0.35f); ;
+        yield return new WaitForSeconds(0.35f);
         mission_brief.SetActive(false);
 
     }
