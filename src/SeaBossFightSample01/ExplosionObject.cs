@@ -21,7 +21,7 @@ public class ExplosionObject : MonoBehaviour {
         {
             for (int i = 0; i < Num; i++)
             {
-                Vector3 position = new Vector3((float)Random.Range(-10, 10), Random.Range(-10, 20), Random.Range(-10, 10)) / 10;
+                Vector3 position = new Vector3(Random.Range(-10, 10), Random.Range(-10, 20), Random.Range(-10, 10)) / 10;
 
                 GameObject o = (GameObject)Instantiate(Prefab, transform.position + position, transform.rotation);
                 Destroy(o, LifeTimeObject);

@@ -27,12 +27,10 @@ public class CameraBehaviour : MonoBehaviour {
         mainCamera.RotateAroundLocal(Vector3.right, -Time.deltaTime * GlobalInfo.MainGameInfo.vaxisValue * sensivity * 0.3f);
 
 		if (GlobalInfo.MainGameInfo.camFlag) {
-			Vector3 copy = Vector3.zero;
-			copy = Vector3.Slerp (this.transform.position, sea_Sight_Cam, Time.deltaTime * 5.0f);
+			Vector3 copy = Vector3.Slerp (this.transform.position, sea_Sight_Cam, Time.deltaTime * 5.0f);
 			this.transform.position = new Vector3 (copy.x, copy.y, 8f);
 		} else {
-			Vector3 copy = Vector3.zero;
-			copy = Vector3.Slerp (this.transform.position, land_Sight_Cam, Time.deltaTime * 5.0f);
+			Vector3 copy = Vector3.Slerp (this.transform.position, land_Sight_Cam, Time.deltaTime * 5.0f);
 			this.transform.position = new Vector3 (copy.x, copy.y, 8f);
 		}
 	}
